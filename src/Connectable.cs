@@ -26,10 +26,10 @@ void Update () {
 
 void OnCollisionEnter(Collision col)
 {
-    if (col.gameObject.tag == connectedTag)
+    if (col.gameObject.tag == connectedTag && col.gameObject.GetComponent<CharacterJoint>() != null)
         {
             // The joint sits on the tagged object and points back at this body, so that object
-            // must already have a CharacterJoint.
+            // is joined only while it has a CharacterJoint.
             col.gameObject.GetComponent<CharacterJoint>().connectedBody = this.gameObject.GetComponent<Rigidbody>();                        
             currentConnected                                                    = col.gameObject;
             isConnect                                                           = true;
@@ -58,7 +58,11 @@ IEnumerator AttachJoint()
 
     yield return new WaitForSeconds(5);
 
-    currentConnected.AddComponent<CharacterJoint>();
+    if (!isConnect)
+        {
+        currentConnected.AddComponent<CharacterJoint>().connectedBody = this.gameObject.GetComponent<Rigidbody>();
+        isConnect = true;
+    }
         }
 
 }

@@ -144,6 +144,7 @@ public class LevelManager : MonoBehaviour
             {
                
                     GameManager.Instance.GameStatus = "Loose";
+                    isTimerEnabled = false;
             		CoundDownSFX.SetActive(false);
                     GameManager.Instance.LevelCheck();
             }

@@ -135,6 +135,7 @@ public class JobTests
         Assert.True(Level.CoundDownSFX.activeSelf && timer.color.Equals(Color.red));
         Play("wait 15.5");
         Assert.True(Level.LevelFailed.activeSelf);
+        Assert.DoesNotContain("ad 2", Play("click LevelManager ResumeGame", "wait 1"));
     }
 
     [Fact]
@@ -149,7 +150,7 @@ public class JobTests
         Play("click Hook Detach false", "wait 4.9");
         Assert.False(load.GetComponent<CharacterJoint>());
         Play("wait 0.2");
-        Assert.True(load.GetComponent<CharacterJoint>());
+        Assert.Same(GameObject.Find("Hook").GetComponent<Rigidbody>(), load.GetComponent<CharacterJoint>().connectedBody);
     }
 
     [Fact]
