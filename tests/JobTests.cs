@@ -143,14 +143,15 @@ public class JobTests
     {
         Scenes.Open(2);
         GameObject load = GameObject.Find("Load");
+        Rigidbody hook = GameObject.Find("Hook").GetComponent<Rigidbody>();
         Play("click LevelManager HideInstruction", "hit Hook Load");
-        Assert.Same(GameObject.Find("Hook").GetComponent<Rigidbody>(), load.GetComponent<CharacterJoint>().connectedBody);
+        Assert.Same(hook, load.GetComponent<CharacterJoint>().connectedBody);
         Play("click Hook Detach true");
         Assert.False(load.GetComponent<CharacterJoint>());
         Play("click Hook Detach false", "wait 4.9");
         Assert.False(load.GetComponent<CharacterJoint>());
         Play("wait 0.2");
-        Assert.Same(GameObject.Find("Hook").GetComponent<Rigidbody>(), load.GetComponent<CharacterJoint>().connectedBody);
+        Assert.Same(hook, load.GetComponent<CharacterJoint>().connectedBody);
     }
 
     [Fact]
