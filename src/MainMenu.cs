@@ -11,7 +11,7 @@ public class MainMenu : MonoBehaviour
 void Start()
 {
 	Time.timeScale = 1;
-	Application.targetFrameRate = 60;;
+	Application.targetFrameRate = 60;
 
     // The counter is 0 only on the first menu visit, so no prompt is shown then.
     if (Preferences.Instance.RateUs == 0)
