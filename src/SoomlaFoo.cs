@@ -24,19 +24,19 @@ void Start()
 
 public void OnMarketPurchaseStarted(PurchasableVirtualItem pvi)
 {
-    Debug.Log (""+"OnMarketPurchaseStarted: " + pvi.ItemId);
+    Debug.Log ("OnMarketPurchaseStarted: " + pvi.ItemId);
     s = s + "OnMarketPurchaseStarted: " + pvi.ItemId;
 }
 
 public void OnItemPurchaseStarted(PurchasableVirtualItem pvi)
 {
-    Debug.Log (""+"OnItemPurchaseStarted: " + pvi.ItemId);
+    Debug.Log ("OnItemPurchaseStarted: " + pvi.ItemId);
     s = s + "OnItemPurchaseStarted: " + pvi.ItemId;
 }
 
 public void OnMarketPurchase(PurchasableVirtualItem pvi, string item, Dictionary<string, string> parameters)
 {
-    Debug.Log ("" + "OnMarketPurchase: " + pvi.ItemId);
+    Debug.Log ("OnMarketPurchase: " + pvi.ItemId);
     Debug.Log("Remove Ads Purchased Successfully !");
 
     // Other item IDs are only logged.
@@ -57,7 +57,7 @@ public void OnMarketPurchase(PurchasableVirtualItem pvi, string item, Dictionary
 
 public void OnItemPurchased(PurchasableVirtualItem pvi, string item) 
 {
-    Debug.Log ("" + "OnItemPurchased: " + pvi.ItemId);
+    Debug.Log ("OnItemPurchased: " + pvi.ItemId);
     s = s + "OnItemPurchased: " + pvi.ItemId;
 }
 
@@ -69,7 +69,7 @@ public void OnStoreControllerInitialized()
 
 public void OnUnexpectedErrorInStore(string err) 
 {
-    Debug.Log ("" + "OnUnexpectedErrorInStore" + err);
+    Debug.Log ("OnUnexpectedErrorInStore" + err);
     s = s + "OnUnexpectedErrorInStore" + err;
 }
 
