@@ -7,7 +7,7 @@ public class SoomlaFoo : MonoBehaviour {
 
     public string[] purchaseIDs;
 
-    private string s = "<nothing>";
+    private string eventLog = "<nothing>";
 
 void Start() 
 {
@@ -25,13 +25,13 @@ void Start()
 public void OnMarketPurchaseStarted(PurchasableVirtualItem pvi)
 {
     Debug.Log ("OnMarketPurchaseStarted: " + pvi.ItemId);
-    s = s + "OnMarketPurchaseStarted: " + pvi.ItemId;
+    eventLog = eventLog + "OnMarketPurchaseStarted: " + pvi.ItemId;
 }
 
 public void OnItemPurchaseStarted(PurchasableVirtualItem pvi)
 {
     Debug.Log ("OnItemPurchaseStarted: " + pvi.ItemId);
-    s = s + "OnItemPurchaseStarted: " + pvi.ItemId;
+    eventLog = eventLog + "OnItemPurchaseStarted: " + pvi.ItemId;
 }
 
 public void OnMarketPurchase(PurchasableVirtualItem pvi, string item, Dictionary<string, string> parameters)
@@ -52,25 +52,25 @@ public void OnMarketPurchase(PurchasableVirtualItem pvi, string item, Dictionary
         }
     }
 
-        s = s + "OnMarketPurchase: " + pvi.ItemId;
+        eventLog = eventLog + "OnMarketPurchase: " + pvi.ItemId;
 }
 
 public void OnItemPurchased(PurchasableVirtualItem pvi, string item) 
 {
     Debug.Log ("OnItemPurchased: " + pvi.ItemId);
-    s = s + "OnItemPurchased: " + pvi.ItemId;
+    eventLog = eventLog + "OnItemPurchased: " + pvi.ItemId;
 }
 
 public void OnStoreControllerInitialized() 
 {
     Debug.Log ("OnStoreControllerInitialized");
-    s += "OnStoreControllerInitialized";
+    eventLog += "OnStoreControllerInitialized";
 }
 
 public void OnUnexpectedErrorInStore(string err) 
 {
     Debug.Log ("OnUnexpectedErrorInStore" + err);
-    s = s + "OnUnexpectedErrorInStore" + err;
+    eventLog = eventLog + "OnUnexpectedErrorInStore" + err;
 }
 
 }
