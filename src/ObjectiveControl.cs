@@ -44,7 +44,7 @@ void OnCollisionEnter(Collision col)
 }
 
 
-System.Collections.IEnumerator FalseisFirst()
+IEnumerator FalseisFirst()
 {
     yield return new WaitForSeconds(2f);
     isFirst = false;
