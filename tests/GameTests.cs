@@ -7,11 +7,11 @@ using Xunit;
 
 // Drives the example's scenes with its own commands. The engine's state is static, so each test
 // starts afresh and the tests run one at a time.
-public class JobTests
+public class GameTests
 {
     readonly StringWriter screen = new StringWriter();
 
-    public JobTests()
+    public GameTests()
     {
         PlayerPrefs.DeleteAll();
         GameManager.Instance.GameStatus = null;
