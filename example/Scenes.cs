@@ -5,7 +5,7 @@ using UnityEngine.UI;
 // them. Scene 1's own script is not among the game's files, so scene 1 holds nothing.
 public static class Scenes
 {
-    // Opens scene n on an Android device, as the engine would, and runs its first frame.
+    // Opens the scene on an Android device, as the engine would, and runs its first frame.
     public static void Open(int scene)
     {
         Application.platform = RuntimePlatform.Android;
